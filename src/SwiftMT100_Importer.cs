@@ -1,8 +1,6 @@
 using System;
 using System.Xml.XPath;
-using System.Windows.Forms;
 using System.Collections.Generic;
-using BTXML;
 
 namespace BTXMLKonverter.WIN
 {
