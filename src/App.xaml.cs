@@ -136,8 +136,6 @@ namespace BTXMLKonverter.WIN
                         if (mpl.ExportFile.Equals(Path.GetFileName(mpl.ExportFile)))
                             mpl.ExportFile = Path.Combine(Environment.CurrentDirectory, mpl.ExportFile);
 
-                        mpl.FileImport();
-
                         mpl.FileImportFinishedEvent += (sender, ce) =>
                         {
                             // Exit codes are 0 for success, 1 for an unreadable source, 2 for an
@@ -173,6 +171,8 @@ namespace BTXMLKonverter.WIN
 
                             ExitApp();
                         };
+
+                        mpl.FileImport();
                     }
                     catch (CommandLineCheckException ce)
                     {
