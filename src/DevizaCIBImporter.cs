@@ -143,9 +143,9 @@ namespace BTXMLKonverter.WIN
                     xml.LBCim = str.Substring(500, 70);
                     xml.Devnem = str.Substring(570, 3).Trim();
 
-                    // This parse has no culture argument, so the decimal separator follows the
-                    // current machine culture, unlike versions 001 and 002.
-                    if (!double.TryParse(str.Substring(573, 21).Trim(), out xml.Osszeg))
+                    // Unlike versions 001 and 002, the decimal separator here is a comma, e.g.
+                    // "1234,50" gives 1234.5, whatever the UI language is.
+                    if (!double.TryParse(str.Substring(573, 21).Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, Static.SourceNumberCulture, out xml.Osszeg))
                         throw new SourceFileException();
 
                     xml.DevOssz = str.Substring(594, 3);

@@ -572,10 +572,10 @@ namespace BTXMLKonverter.WIN
                                                 var tiz_helyek = int.Parse(p2n.C_DevTiz1.ToString());
                                                 // The decimal-place digit tells where to insert a
                                                 // comma. For example, "0000012345" with 2 decimal
-                                                // places becomes "00000123,45" = 123.45. Parsing
-                                                // relies on the current culture using ',' as the
-                                                // decimal separator.
-                                                osszeg = double.Parse(p2n.C_D1Osszeg.Insert(p2n.C_D1Osszeg.Length - tiz_helyek, ","));
+                                                // places becomes "00000123,45" = 123.45, parsed
+                                                // with the fixed culture whose decimal separator
+                                                // is ','.
+                                                osszeg = double.Parse(p2n.C_D1Osszeg.Insert(p2n.C_D1Osszeg.Length - tiz_helyek, ","), Static.SourceNumberCulture);
 
                                                 // In this branch Devnem still comes from the second
                                                 // currency field, and DevOssz receives the first
@@ -587,7 +587,7 @@ namespace BTXMLKonverter.WIN
                                             {
                                                 //Tizedes helyek száma
                                                 var tiz_helyek = int.Parse(p2n.C_DevTiz2.ToString());
-                                                osszeg = double.Parse(p2n.C_D2Osszeg.Insert(p2n.C_D2Osszeg.Length - tiz_helyek, ","));
+                                                osszeg = double.Parse(p2n.C_D2Osszeg.Insert(p2n.C_D2Osszeg.Length - tiz_helyek, ","), Static.SourceNumberCulture);
 
                                                 xml.Devnem = p2n.C_Devnem2;                                                
                                             }
@@ -748,7 +748,7 @@ namespace BTXMLKonverter.WIN
                                             {
                                                 //Tizedes helyek száma
                                                 var tiz_helyek = int.Parse(p2o.C_DevTiz1.ToString());
-                                                osszeg = double.Parse(p2o.C_D1Osszeg.Insert(p2o.C_D1Osszeg.Length - tiz_helyek, ","));
+                                                osszeg = double.Parse(p2o.C_D1Osszeg.Insert(p2o.C_D1Osszeg.Length - tiz_helyek, ","), Static.SourceNumberCulture);
 
                                                 xml.Devnem = p2o.C_Devnem2;
                                                 xml.DevOssz = p2o.C_DevNem1;
@@ -757,7 +757,7 @@ namespace BTXMLKonverter.WIN
                                             {
                                                 //Tizedes helyek száma
                                                 var tiz_helyek = int.Parse(p2o.C_DevTiz2.ToString());
-                                                osszeg = double.Parse(p2o.C_D2Osszeg.Insert(p2o.C_D2Osszeg.Length - tiz_helyek, ","));
+                                                osszeg = double.Parse(p2o.C_D2Osszeg.Insert(p2o.C_D2Osszeg.Length - tiz_helyek, ","), Static.SourceNumberCulture);
 
                                                 xml.Devnem = p2o.C_Devnem2;
                                             }
@@ -1177,10 +1177,8 @@ namespace BTXMLKonverter.WIN
 
                         xml.EsedNap = mt100.VegrehajtIdo;
 
-                        // The amount is parsed with the invariant culture, so a comma decimal
-                        // separator taken from the message text would not parse as intended and
-                        // would fail the import.
-                        xml.Osszeg = double.Parse(mt100.Osszeg, CultureInfo.InvariantCulture);
+                        // The SWIFT amount has a decimal comma, e.g. "1000,50" gives 1000.5.
+                        xml.Osszeg = double.Parse(mt100.Osszeg, Static.SourceNumberCulture);
                         xml.Devnem = mt100.Deviza;
                         xml.Koltseg = mt100.Jutalek;
                         xml.LBSwift = mt100.LevBankSwift;

@@ -9,6 +9,11 @@ namespace BTXMLKonverter.WIN
         /// separator, whatever the UI language is.
         /// </summary>
         public static CultureInfo NumberCulture = CultureInfo.CreateSpecificCulture("en-US");
+        /// <summary>
+        /// Fixed culture of the default language (hu-HU), with a comma as the decimal separator,
+        /// for the amounts in the source files, whatever the UI language is.
+        /// </summary>
+        public static CultureInfo SourceNumberCulture = CultureInfo.CreateSpecificCulture("hu-HU");
         public const string M_Nev = "Name";
         public const string M_Ido = "Time";
         public const string NumberFormat = "G";

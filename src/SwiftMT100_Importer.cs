@@ -69,8 +69,8 @@ namespace BTXMLKonverter.WIN
           xml.TerhSzla = str.Substring(6,15);
           xml.EsedNap = "20" + str.Substring(21,2) + str.Substring(24,2) + str.Substring(27,2);
           // Commas are removed first and then dots become commas, so "1,234.50" becomes "1234,50".
-          // This parses correctly only under a culture that uses a comma as the decimal separator.
-          if (!double.TryParse(str.Substring(81, 20).Trim().Replace(",", "").Replace('.', ','), out xml.Osszeg))
+          // It is parsed with the fixed culture whose decimal separator is a comma.
+          if (!double.TryParse(str.Substring(81, 20).Trim().Replace(",", "").Replace('.', ','), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, Static.SourceNumberCulture, out xml.Osszeg))
               throw new SourceFileException();
           xml.DevOssz = str.Substring(75,3);
           xml.Devnem = str.Substring(78,3);

@@ -8,7 +8,10 @@ namespace BTXMLKonverter.WIN.Tests
 {
     public class ConversionTests
     {
-        private const string Lang = "hu-HU";
+        /// <summary>
+        /// English, whose number format differs from the files'. The amounts must not follow it.
+        /// </summary>
+        private const string Lang = "en-US";
 
         private static readonly string CibHeader = Line(360, (0, "1"), (84, "240315"));
         private static readonly string CibEnd = Line(360, (0, "9"));
@@ -19,10 +22,12 @@ namespace BTXMLKonverter.WIN.Tests
             Line(360, (0, "13"), (103, "000000000012345"), (118, "EUR"), (121, "2"), (162, "INVOICE 1"))
         };
 
-        [Fact]
-        public void CibOldLayout()
+        [Theory]
+        [InlineData("hu-HU")]
+        [InlineData(Lang)]
+        public void CibOldLayout(string lang)
         {
-            var doc = ConvertToXml(Tipus.CIB, Lang,
+            var doc = ConvertToXml(Tipus.CIB, lang,
                 CibHeader,
                 CibOldItem[0],
                 CibOldItem[1],
@@ -105,6 +110,7 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "2" }, doc.Values("GrpHdr", "NbOfTxs"));
             Assert.Equal(new[] { "10700024-12345678" }, doc.Values("DbtrAcct", "Id", "Othr", "Id"));
             Assert.Equal(new[] { "2024-03-15", "2024-03-16" }, doc.Values("DateOfMaturity"));
+            Assert.Equal(new[] { "1000.5", "250" }, doc.Values("InstdAmt"));
             Assert.Equal(new[] { "EUR", "EUR" }, doc.Attributes("Ccy", "InstdAmt"));
             Assert.Equal(new[] { "MUSTER GMBH", "BEISPIEL AG" }, doc.Values("Cdtr", "Nm"));
             Assert.Equal(new[] { "DE89370400440532013000", "AT611904300234573201" }, doc.Values("CdtrAcct", "Id", "Othr", "Id"));
@@ -121,6 +127,7 @@ namespace BTXMLKonverter.WIN.Tests
                 IebLine(856, (2, "I003"), (81, "99.90"), (841, "AT")));
 
             Assert.Equal(new[] { "2" }, doc.Values("GrpHdr", "NbOfTxs"));
+            Assert.Equal(new[] { "1234.5", "99.9" }, doc.Values("InstdAmt"));
             Assert.Equal(new[] { "107000241234567" }, doc.Values("DbtrAcct", "Id", "Othr", "Id"));
             Assert.Equal(new[] { "2024-05-31", "2024-05-31" }, doc.Values("DateOfMaturity"));
             Assert.Equal(new[] { "EMPFÄNGER GMBH", "EMPFÄNGER GMBH" }, doc.Values("Cdtr", "Nm"));
@@ -148,6 +155,7 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "2024-03-20" }, doc.Values("ReqdExctnDt"));
             Assert.Equal(new[] { "10700024-12345678" }, doc.Values("DbtrAcct", "Id", "Othr", "Id"));
             Assert.Equal(new[] { "1", "2" }, doc.Values("InstrId"));
+            Assert.Equal(new[] { "1234.5", "10" }, doc.Values("InstdAmt"));
             Assert.Equal(new[] { "KEDVEZMÉNYEZETT EGY", "KEDVEZMÉNYEZETT KETTŐ" }, doc.Values("Cdtr", "Nm"));
             Assert.Equal(new[] { "SLEV", "SLEV" }, doc.Values("ChrgBr"));
         }
