@@ -407,8 +407,8 @@ namespace BTXMLKonverter.WIN
             // currencies when orders in different currencies share a file.
             xmlsummaosszeg += Osszeg;
             xmlkotegosszeg += Osszeg;
-            // SEPA orders always get SLEV. Otherwise SHA, OUR and BEN map to SHAR, DEBT and CRED,
-            // and any other cost code leaves ChrgBr empty. RogzMod must be non-null.
+            // SEPA orders always get SLEV. Otherwise SHA maps to SHAR, OUR and DEB to DEBT, BEN and
+            // CRE to CRED, and any other cost code leaves ChrgBr empty. RogzMod must be non-null.
             if (RogzMod.Equals("S"))
             {
                 chargebearer = "SLEV";
@@ -418,8 +418,10 @@ namespace BTXMLKonverter.WIN
                 switch (Koltseg)
                 {
                     case "SHA": chargebearer = "SHAR"; break;
-                    case "OUR": chargebearer = "DEBT"; break;
-                    case "BEN": chargebearer = "CRED"; break;
+                    case "OUR":
+                    case "DEB": chargebearer = "DEBT"; break;
+                    case "BEN":
+                    case "CRE": chargebearer = "CRED"; break;
                 }
             }
             // The explicit parent moves the selection back to the transaction after the nested

@@ -18,7 +18,7 @@ namespace BTXMLKonverter.WIN.Tests
 
         private static readonly string[] CibOldItem =
         {
-            Line(360, (0, "13"), (2, "1070002412345"), (51, "HU12345678"), (81, "FIRST BENEFICIARY"), (201, "DEUTDEFFXXX"), (348, "NS")),
+            Line(360, (0, "13"), (2, "1070002412345"), (51, "HU12345678"), (81, "FIRST BENEFICIARY"), (201, "DEUTDEFFXXX"), (348, "II")),
             Line(360, (0, "13"), (103, "000000000012345"), (118, "EUR"), (121, "2"), (162, "INVOICE 1"))
         };
 
@@ -31,7 +31,7 @@ namespace BTXMLKonverter.WIN.Tests
                 CibHeader,
                 CibOldItem[0],
                 CibOldItem[1],
-                Line(360, (0, "13"), (2, "1070002412345"), (81, "SECOND BENEFICIARY"), (348, "NS")),
+                Line(360, (0, "13"), (2, "1070002412345"), (81, "SECOND BENEFICIARY"), (348, "NN")),
                 Line(360, (0, "13"), (103, "000000000100000"), (118, "HUF"), (121, "2")),
                 CibEnd);
 
@@ -41,7 +41,8 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "EUR", "HUF" }, doc.Attributes("Ccy", "InstdAmt"));
             Assert.Equal(new[] { "FIRST BENEFICIARY", "SECOND BENEFICIARY" }, doc.Values("Cdtr", "Nm"));
             Assert.Equal(new[] { "2024-03-15", "2024-03-15" }, doc.Values("DateOfMaturity"));
-            Assert.Equal(new[] { "SHAR", "SHAR" }, doc.Values("ChrgBr"));
+            // KulfJut and CIBJut 'I' give DEB, both 'N' give CRE.
+            Assert.Equal(new[] { "DEBT", "CRED" }, doc.Values("ChrgBr"));
             Assert.Equal(new[] { "DEUTDEFFXXX" }, doc.Values("CdtrAgt", "FinInstnId", "BIC"));
             Assert.Equal(new[] { "INVOICE 1" }, doc.Values("Ustrd"));
         }
