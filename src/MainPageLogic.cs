@@ -1188,10 +1188,10 @@ namespace BTXMLKonverter.WIN
 
                         xml.Swift = mt100.Swift;
                         xml.BankN = mt100.BankNev;
-                        xml.BankOrsz = mt100.KedvOrszag;
+                        xml.BankOrsz = mt100.OrszagKod;
                         xml.BankC = mt100.BankCim;
                         xml.CVall = mt100.KedvNev;
-                        xml.OrszKod = mt100.KedvOrszag;
+                        xml.OrszKod = mt100.OrszagKod;
 
                         xml.CVallC = mt100.KedvCim;
                         xml.CVallNr = mt100.KedvSzla;

@@ -116,6 +116,8 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "MUSTER GMBH", "BEISPIEL AG" }, doc.Values("Cdtr", "Nm"));
             Assert.Equal(new[] { "DE89370400440532013000", "AT611904300234573201" }, doc.Values("CdtrAcct", "Id", "Othr", "Id"));
             Assert.Equal(new[] { "DEUTDEFF" }, doc.Values("CdtrAgt", "FinInstnId", "BIC"));
+            // Both the creditor agent's and the creditor's country take the code of :72:.
+            Assert.Equal(new[] { "DE", "DE" }, doc.Values("Ctry"));
             Assert.Equal(new[] { "DEBT", "SHAR" }, doc.Values("ChrgBr"));
             Assert.Equal(new[] { "INVOICE 1" }, doc.Values("Ustrd"));
         }
