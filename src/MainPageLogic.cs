@@ -1113,7 +1113,7 @@ namespace BTXMLKonverter.WIN
                                         else if (SGOL == 1)
                                             mt100.KedvNev = akt_rec.Trim();
                                         else
-                                            mt100.KedvCim = (mt100.KedvCim + " ").Trim() + akt_rec.Trim();
+                                            mt100.KedvCim = (mt100.KedvCim + " " + akt_rec.Trim()).Trim();
 
                                         break;
                                     case 'A':

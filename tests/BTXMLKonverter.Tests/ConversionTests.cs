@@ -118,6 +118,7 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "DEUTDEFF" }, doc.Values("CdtrAgt", "FinInstnId", "BIC"));
             // Both the creditor agent's and the creditor's country take the code of :72:.
             Assert.Equal(new[] { "DE", "DE" }, doc.Values("Ctry"));
+            Assert.Equal(new[] { "HAUPTSTRASSE 1 10115 BERLIN" }, doc.Values("Cdtr", "PstlAdr", "AdrLine"));
             Assert.Equal(new[] { "DEBT", "SHAR" }, doc.Values("ChrgBr"));
             Assert.Equal(new[] { "INVOICE 1" }, doc.Values("Ustrd"));
         }
