@@ -1330,6 +1330,7 @@ namespace BTXMLKonverter.WIN
                         {
                             Ralvalix.ReadLine(File_Imp, out akt_rec);
                             akt_rec = Ralvalix.CodeToAktCode(RalvalixBT.Ralvalix.CodePageNames[1250], akt_rec);
+                            utolso = false;
 
                             if (!string.IsNullOrWhiteSpace(akt_rec))
                             {
@@ -1343,8 +1344,8 @@ namespace BTXMLKonverter.WIN
                             }
                         }
 
-                        // After the first record, utolso stays true, so a blank line adds the
-                        // previous record a second time.
+                        // utolso is true only for a line that was read into a record, so a
+                        // blank line adds nothing.
                         if (utolso)
                             xml.AddRecord();
             } while (!EOF);

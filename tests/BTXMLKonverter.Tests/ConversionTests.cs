@@ -146,7 +146,8 @@ namespace BTXMLKonverter.WIN.Tests
         public void Automata()
         {
             var header = Line(82, (0, "AUTOM"), (6, "10700024-12345678"), (30, "MEGBÍZÓ KFT"), (57, "HU"), (59, "0000000002"), (69, "003"), (72, "KOTEG00001"));
-            var importFile = Source(header, AutomataItem("KEDVEZMÉNYEZETT EGY", "1234,50"), AutomataItem("KEDVEZMÉNYEZETT KETTŐ", "10"));
+            // The file ends in a blank line, which must add no item.
+            var importFile = Source(header, AutomataItem("KEDVEZMÉNYEZETT EGY", "1234,50"), AutomataItem("KEDVEZMÉNYEZETT KETTŐ", "10"), "");
             var exportFile = Path.ChangeExtension(importFile, ".xml");
 
             Assert.Equal(ConvertResult.Success, Run(importFile, exportFile, Tipus.Automata, Lang));
