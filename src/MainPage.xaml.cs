@@ -57,14 +57,19 @@ namespace BTXMLKonverter.WIN
             mainPageLogic.FileImportFinishedEvent += MainPageLogic_FileImportFinished;
 
             mainPageLogic.Init = false;
+            FileListRefresh();
         }
 
         /// <summary>
         /// Lists the files of the source folder that match the filter, sorted by the FileInfo
-        /// property that AktSort names. An unreadable folder or a bad filter leaves it empty.
+        /// property that AktSort names. An unreadable folder or a bad filter leaves it empty. While
+        /// the controls take their start values it waits, so the folder is read once at start.
         /// </summary>
         private void FileListRefresh()
         {
+            if (mainPageLogic.Init)
+                return;
+
             mainPageLogic.ImportFileCollection.Clear();
 
             try
