@@ -330,7 +330,7 @@ namespace BTXMLKonverter.WIN
                                     success = ConvertResult.SourceFileError;
                                 }
                             }
-                            catch (Exception ex)
+                            catch (Exception ex) when (!(ex is IOException || ex is UnauthorizedAccessException))
                             {
                                 success = ConvertResult.SourceFileError;
                             }
@@ -342,7 +342,7 @@ namespace BTXMLKonverter.WIN
                                 xml.Close();
                                 ChangeProgress(100);
                             }
-                            catch (Exception ex)
+                            catch (Exception ex) when (!(ex is IOException || ex is UnauthorizedAccessException))
                             {
                                 success = ConvertResult.SourceFileError;
                             }
@@ -361,7 +361,7 @@ namespace BTXMLKonverter.WIN
                                     success = ConvertResult.SourceFileError;
                                 }                                
                             }
-                            catch (Exception ex)
+                            catch (Exception ex) when (!(ex is IOException || ex is UnauthorizedAccessException))
                             {
                                 success = ConvertResult.SourceFileError;
                             }

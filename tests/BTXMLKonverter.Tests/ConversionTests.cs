@@ -145,7 +145,7 @@ namespace BTXMLKonverter.WIN.Tests
         [Fact]
         public void Automata()
         {
-            var header = Line(82, (0, "AUTOM"), (6, "10700024-12345678"), (30, "MEGBÍZÓ KFT"), (57, "HU"), (59, "0000000002"), (69, "003"), (72, "KOTEG00001"));
+            var header = AutomataHeader;
             // The file ends in a blank line, which must add no item.
             var importFile = Source(header, AutomataItem("KEDVEZMÉNYEZETT EGY", "1234,50"), AutomataItem("KEDVEZMÉNYEZETT KETTŐ", "10"), "");
             var exportFile = Path.ChangeExtension(importFile, ".xml");
@@ -165,6 +165,9 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "SLEV", "SLEV" }, doc.Values("ChrgBr"));
         }
 
+        private static readonly string AutomataHeader =
+            Line(82, (0, "AUTOM"), (6, "10700024-12345678"), (30, "MEGBÍZÓ KFT"), (57, "HU"), (59, "0000000002"), (69, "003"), (72, "KOTEG00001"));
+
         private static string AutomataItem(string name, string amount)
         {
             return Line(894, (0, "UGYINTEZO"), (35, "S"), (36, "I"), (37, "HU42117730161111101800000000"), (71, "HU"), (73, name),
@@ -182,6 +185,12 @@ namespace BTXMLKonverter.WIN.Tests
 
             var valid = Source(CibHeader, CibOldItem[0], CibOldItem[1], CibEnd);
             Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(valid, Path.Combine(folder, "missing", "out.xml"), Tipus.CIB));
+            var validMt100 = Source(":20:REF1", ":32A:240315EUR1000,50", ":52A:/C/10700024-12345678", ":59:/DE89370400440532013000", "MUSTER GMBH", ":71A:OUR");
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validMt100, Path.Combine(folder, "missing", "out.xml"), Tipus.MT100));
+            var validIeb = Source(IebLine(786, (2, "I002"), (81, "99.90")));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validIeb, Path.Combine(folder, "missing", "out.xml"), Tipus.IEB));
+            var validAutomata = Source(AutomataHeader, AutomataItem("KEDVEZMÉNYEZETT", "10"));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validAutomata, Path.Combine(folder, "missing", "out.xml"), Tipus.Automata));
 
             var noEnd = Source(CibHeader, CibOldItem[0], CibOldItem[1]);
             Assert.Equal(ConvertResult.SourceFileError, Run(noEnd, Path.Combine(folder, "noend.xml"), Tipus.CIB));
@@ -189,6 +198,8 @@ namespace BTXMLKonverter.WIN.Tests
 
             var badHeader = Source(Line(360, (0, "0"), (84, "240315")), CibOldItem[0], CibOldItem[1], CibEnd);
             Assert.Equal(ConvertResult.SourceFileError, Run(badHeader, Path.Combine(folder, "badheader.xml"), Tipus.CIB));
+            Assert.Equal(ConvertResult.SourceFileError, Run(Source(IebLine(786, (2, "I009"))), Path.Combine(folder, "badtype.xml"), Tipus.IEB));
+            Assert.Equal(ConvertResult.SourceFileError, Run(Source(AutomataHeader.Substring(1)), Path.Combine(folder, "badbatch.xml"), Tipus.Automata));
         }
 
         private static string IebLine(int length, params (int, string)[] fields)
