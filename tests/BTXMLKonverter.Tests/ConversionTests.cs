@@ -183,14 +183,16 @@ namespace BTXMLKonverter.WIN.Tests
             var folder = NewFolder();
             Assert.Equal(ConvertResult.SourceFileCannotBeOpenedError, Run(Path.Combine(folder, "missing.txt"), Path.Combine(folder, "out.xml"), Tipus.CIB));
 
+            // A destination in a folder that does not exist.
+            var unwritable = Path.Combine(folder, "missing", "out.xml");
             var valid = Source(CibHeader, CibOldItem[0], CibOldItem[1], CibEnd);
-            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(valid, Path.Combine(folder, "missing", "out.xml"), Tipus.CIB));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(valid, unwritable, Tipus.CIB));
             var validMt100 = Source(":20:REF1", ":32A:240315EUR1000,50", ":52A:/C/10700024-12345678", ":59:/DE89370400440532013000", "MUSTER GMBH", ":71A:OUR");
-            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validMt100, Path.Combine(folder, "missing", "out.xml"), Tipus.MT100));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validMt100, unwritable, Tipus.MT100));
             var validIeb = Source(IebLine(786, (2, "I002"), (81, "99.90")));
-            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validIeb, Path.Combine(folder, "missing", "out.xml"), Tipus.IEB));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validIeb, unwritable, Tipus.IEB));
             var validAutomata = Source(AutomataHeader, AutomataItem("KEDVEZMÉNYEZETT", "10"));
-            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validAutomata, Path.Combine(folder, "missing", "out.xml"), Tipus.Automata));
+            Assert.Equal(ConvertResult.DestinationFileCannotBeOpenedError, Run(validAutomata, unwritable, Tipus.Automata));
 
             var noEnd = Source(CibHeader, CibOldItem[0], CibOldItem[1]);
             Assert.Equal(ConvertResult.SourceFileError, Run(noEnd, Path.Combine(folder, "noend.xml"), Tipus.CIB));
