@@ -256,7 +256,7 @@ namespace BTXMLKonverter.WIN
                 // The previous debit account is null only before the first batch, so the open
                 // batch is closed with its own count and sum only when one exists. The last batch
                 // is closed in Close instead.
-                if (!string.IsNullOrEmpty(xmlelozoszla))
+                if (xmlelozoszla != null)
                 {
                     ClosePmtInf(xmlkotegtetelszam.ToString(), xmlkotegosszeg.ToString("G", Static.NumberCulture));
                 }

@@ -45,6 +45,17 @@ namespace BTXMLKonverter.WIN.Tests
             Assert.Equal(new[] { "DEBT", "CRED" }, doc.Values("ChrgBr"));
             Assert.Equal(new[] { "DEUTDEFFXXX" }, doc.Values("CdtrAgt", "FinInstnId", "BIC"));
             Assert.Equal(new[] { "INVOICE 1" }, doc.Values("Ustrd"));
+
+            // A batch of items without a debit account is closed when the next account starts.
+            doc = ConvertToXml(Tipus.CIB, lang,
+                CibHeader,
+                Line(360, (0, "13"), (81, "NO ACCOUNT")),
+                Line(360, (0, "13"), (103, "000000000000100"), (118, "HUF"), (121, "2")),
+                CibOldItem[0],
+                CibOldItem[1],
+                CibEnd);
+            Assert.Equal(new[] { "1", "1" }, doc.Values("PmtInf", "NbOfTxs"));
+            Assert.Equal(new[] { "1", "123.45" }, doc.Values("PmtInf", "CtrlSum"));
         }
 
         [Fact]
