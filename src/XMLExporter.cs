@@ -799,13 +799,13 @@ namespace BTXMLKonverter.WIN
         /// </summary>
         public class PmtInfInfo
         {
+            // One generator for all batches: a new one per batch is seeded from the clock, so
+            // batches created in quick succession would get the same suffix.
+            private static readonly Random rand = new Random();
             public XmlElement NbOfTxs { get; set; }
             public XmlElement CtrlSum { get; set; }
             public PmtInfInfo (ref XmlElement element, ref XmlDocument xmlDoc, XMLExporter xml ,string azon = null)
             {
-                // A new Random per batch is seeded from the clock, so batches created in quick
-                // succession can get the same suffix.
-                Random rand = new Random();
                 XmlElement elem = xmlDoc.CreateElement("PmtInfId");
                 if (!string.IsNullOrEmpty(azon))
                 {
