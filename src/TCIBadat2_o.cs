@@ -30,7 +30,7 @@ namespace BTXMLKonverter.WIN
         public string C_Sorszam;	// - sorszám (CIB) (z, 4)
 
         /// <summary>
-        /// Needs at least 340 characters. C_Rektip and C_Mozgas are private, so they are parsed but
+        /// Needs at least 360 characters. C_Rektip and C_Mozgas are private, so they are parsed but
         /// cannot be reached from outside.
         /// </summary>
         public TCIBadat2_o(string str)
@@ -59,9 +59,8 @@ namespace BTXMLKonverter.WIN
 	        C_CIBkozl1= str.Substring(267,30);
 	        C_CIBkozl2= str.Substring(297,28);
 	        C_Bizszam= str.Substring(325,9);
-	        // The sequence number is read at 334, right after C_Bizszam. The international layouts
-	        // read it at 354.
-	        C_Sorszam= str.Substring(334,6);
+	        // The sequence number is read at 354, as in the other records; 334–353 are skipped.
+	        C_Sorszam= str.Substring(354,6);
         }
     }
 }
