@@ -199,7 +199,7 @@ namespace BTXMLKonverter.WIN
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return Convert(value.ToString(), parameter);
+            return Convert(value?.ToString(), parameter);
         }
 
         /// <summary>
