@@ -1246,10 +1246,9 @@ namespace BTXMLKonverter.WIN
 
                 if (type.Equals(IEBTrDevA) || type.Equals(IEBTrDevS))
                 {
-                    // This second read starts one character later, at index IEBTrInd = 3
-                    // (characters 3..6), so type_check can differ from type. The minimum-length
-                    // check below compares against type_check, not type.
-                    var type_check = rec.Substring(IEBTrInd, IEBTrHossz);
+                    // The type code is read again at the same index for the minimum-length
+                    // check below.
+                    var type_check = rec.Substring(IEBTrInd - 1, IEBTrHossz);
 
                     if ((type_check.Equals(IEBTrDevA) && rec.Length < IEBhosszA) ||
                         (type_check.Equals(IEBTrDevS) && rec.Length < IEBhosszS))
