@@ -236,6 +236,9 @@ namespace BTXMLKonverter.WIN
             RogzMod = String.Empty;
             Koltseg = String.Empty;
             KotegErteknap = String.Empty;
+            TeljFizIg = String.Empty;
+            KotegAzon = String.Empty;
+            Ugyintezo = String.Empty;
         }
 
         /// <summary>
