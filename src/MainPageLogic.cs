@@ -118,8 +118,8 @@ namespace BTXMLKonverter.WIN
         public void DictKitolt()
         {
             dictSort = new Dictionary<string, string>();
-            dictSort.Add(LocalizationResources.C_Nev, "Name");
-            dictSort.Add(LocalizationResources.C_Datum, "Time");
+            dictSort.Add(LocalizationResources.C_Nev, Static.M_Nev);
+            dictSort.Add(LocalizationResources.C_Datum, Static.M_Ido);
 
             dictTipus = new Dictionary<string, Tipus>();
             dictTipus.Add(LocalizationResources.C_CIB, Tipus.CIB);
@@ -145,10 +145,10 @@ namespace BTXMLKonverter.WIN
 
                 switch (AktSort)
                 {                        
-                    case "Name":
+                    case Static.M_Nev:
                         akt = "1";
                         break;
-                    case "Time":
+                    case Static.M_Ido:
                         akt = "2";
                         break;
                 }
@@ -163,7 +163,7 @@ namespace BTXMLKonverter.WIN
                 ar.Add(Ralvalix.SorCode(Ralvalix.AktCodeToCode(Ralvalix.CodePageNames[1250], FileFilter)));
                 ar.Add(Ralvalix.SorCode(Ralvalix.AktCodeToCode(Ralvalix.CodePageNames[1250], ExportFolder)));
 
-                return Ralvalix.WriteToFile(Ralvalix.ArrayListToStr(ar), Path.Combine(Ralvalix.LocalDir, "Settings.dat"));
+                return Ralvalix.WriteToFile(Ralvalix.ArrayListToStr(ar), Path.Combine(Ralvalix.LocalDir, Static.SettingsFn));
             }
             else
             {
@@ -179,18 +179,18 @@ namespace BTXMLKonverter.WIN
         {
             #region alaphelyzet
             Lang = "hu-hu";
-            AktSort = "Name";
+            AktSort = Static.M_Nev;
             AktSortNovekvo = true;
             SelectedTipus = Tipus.CIB;
             Encoding = Ralvalix.CodePageNames[1250];
             SourceFolder = string.Empty;
-            FileFilter = "*.*";
+            FileFilter = Static.DefaultFileFilter;
             ExportFolder = string.Empty;
             #endregion
 
             string valtozo;
 
-            if (Ralvalix.ReadFromFile(out valtozo, Path.Combine(Ralvalix.LocalDir, "Settings.dat")))
+            if (Ralvalix.ReadFromFile(out valtozo, Path.Combine(Ralvalix.LocalDir, Static.SettingsFn)))
             {
                 var ar = Ralvalix.StrToArrayList(valtozo);
 
@@ -209,10 +209,10 @@ namespace BTXMLKonverter.WIN
                                 switch (actar)
                                 {
                                     case "1":
-                                        AktSort = "Name";
+                                        AktSort = Static.M_Nev;
                                         break;
                                     case "2":
-                                        AktSort = "Time";
+                                        AktSort = Static.M_Ido;
                                         break;
                                 }
                             }
@@ -241,15 +241,15 @@ namespace BTXMLKonverter.WIN
                         case 5:
                             // An empty source folder is loaded as is, unlike the filter and export
                             // folder, which keep their defaults when empty.
-                            SourceFolder = Ralvalix.CodeToAktCode("windows-1250", actar);
+                            SourceFolder = Ralvalix.CodeToAktCode(Ralvalix.CodePageNames[1250], actar);
                             break;
                         case 6:
                             if (!string.IsNullOrEmpty(actar))
-                                FileFilter = Ralvalix.CodeToAktCode("windows-1250", actar);
+                                FileFilter = Ralvalix.CodeToAktCode(Ralvalix.CodePageNames[1250], actar);
                             break;
                         case 7:
                             if (!string.IsNullOrEmpty(actar))
-                                ExportFolder = Ralvalix.CodeToAktCode("windows-1250", actar);
+                                ExportFolder = Ralvalix.CodeToAktCode(Ralvalix.CodePageNames[1250], actar);
                             break;
                     }
                     i++;

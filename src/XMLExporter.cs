@@ -261,7 +261,7 @@ namespace BTXMLKonverter.WIN
                 // is closed in Close instead.
                 if (xmlelozoszla != null)
                 {
-                    ClosePmtInf(xmlkotegtetelszam.ToString(), xmlkotegosszeg.ToString("G", Static.NumberCulture));
+                    ClosePmtInf(xmlkotegtetelszam.ToString(), xmlkotegosszeg.ToString(Static.NumberFormat, Static.NumberCulture));
                 }
                 xmlelozoszla = this.TerhSzla;
                 xmlelozojutszla = this.JutSzla;
@@ -391,7 +391,7 @@ namespace BTXMLKonverter.WIN
                 CreateNode("EqvtAmt");
                 // Amounts use the "G" format with Static.NumberCulture, so the decimal separator
                 // follows that culture rather than the machine's.
-                ntmp = CreateNodeWithInnerText("Amt", Osszeg.ToString("G", Static.NumberCulture));
+                ntmp = CreateNodeWithInnerText("Amt", Osszeg.ToString(Static.NumberFormat, Static.NumberCulture));
                 this.AddAtributes(new Dictionary<string, string>()
                 {
                     {"Ccy", DevOssz }
@@ -400,7 +400,7 @@ namespace BTXMLKonverter.WIN
             }
             else
             {
-                ntmp = CreateNodeWithInnerText("InstdAmt", Osszeg.ToString("G", Static.NumberCulture));
+                ntmp = CreateNodeWithInnerText("InstdAmt", Osszeg.ToString(Static.NumberFormat, Static.NumberCulture));
                 this.AddAtributes(new Dictionary<string, string>()
                 {
                     {"Ccy", Devnem }
@@ -773,11 +773,11 @@ namespace BTXMLKonverter.WIN
             // created, so they follow MsgId and CreDtTm in the header order.
             SelectedElement = XmlGrpHdr;
             CreateNodeWithInnerText("NbOfTxs", xmlsummatetelszam.ToString());
-            CreateNodeWithInnerText("CtrlSum", xmlsummaosszeg.ToString("G", Static.NumberCulture));
+            CreateNodeWithInnerText("CtrlSum", xmlsummaosszeg.ToString(Static.NumberFormat, Static.NumberCulture));
             CreateNodesWithInnerText(new[] { "InitgPty", "Nm" }, "BTXMLKonverter");
             // Closes the last open batch, which AddRecord never closes itself. Without any records
             // XmlPmtInfInfo is null and this throws.
-            ClosePmtInf(xmlkotegtetelszam.ToString(), xmlkotegosszeg.ToString("G", Static.NumberCulture));
+            ClosePmtInf(xmlkotegtetelszam.ToString(), xmlkotegosszeg.ToString(Static.NumberFormat, Static.NumberCulture));
             // A caller-supplied message id replaces the timestamp id set in the constructor.
             if (!string.IsNullOrWhiteSpace(GrpHdrMsgId))
             {
