@@ -16,7 +16,7 @@ namespace BTXMLKonverter.WIN
             IconBitmapDecoder ibd;
             // Frame 0 of the icon file becomes the window icon.
             ibd = new IconBitmapDecoder(new Uri("pack://application:,,,/Resource/Icon.ico", UriKind.RelativeOrAbsolute), BitmapCreateOptions.None, BitmapCacheOption.Default);
-            Icon = (BitmapSource)ibd.Frames[0];
+            Icon = ibd.Frames[0];
             // Shows the version plus the link date from the PE header, in the current culture's
             // short date pattern.
             IB_Verzio.InfoValue = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + " (" + System.Reflection.Assembly.GetExecutingAssembly().GetLinkerTime().ToString("d") + ")";

@@ -137,7 +137,7 @@ namespace BTXMLKonverter.WIN
                 // Suppression is read only when InfoValue changes. Toggling it alone leaves the
                 // current colour in place.
                 if (!InfoValueColorSuppress)
-                    InfoValueColor = NumberColor.Convert((string)InfoValue, null);
+                    InfoValueColor = NumberColor.Convert(InfoValue, null);
                 else
                     InfoValueColor = AppConstants.ColoredTextColor;
             }

@@ -286,8 +286,6 @@ namespace BTXMLKonverter.WIN
                 {
                     file = RalvalixBT.Ralvalix.GetFileInfo(ImportFile);
 
-                    long fileSize = file.Size;
-
                     File_Imp = Ralvalix.GetFileStream(ImportFile, RalvalixBT.FileMode.Open, RalvalixBT.FileAccess.Read, RalvalixBT.FileShare.None);
 
                     switch (SelectedTipus)
@@ -489,7 +487,7 @@ namespace BTXMLKonverter.WIN
                                 // Record type 'D' selects the newer three-line item layout (1_n,
                                 // 2_n, 3_n). Any other type uses the older two-line layout (1_o,
                                 // 2_o).
-                                bool atutalas = p1o.C_Rektip == 'D' ? true : false;
+                                bool atutalas = p1o.C_Rektip == 'D';
 
                         xml.SelectedElement = xml.XmlPmtInf;
 
@@ -670,8 +668,8 @@ namespace BTXMLKonverter.WIN
                                             }
 
                                             xml.TeljFizIg = akt_kod;
-                                            xml.SwiftM = p3n.C_SwiftM == 'I' ? true : false;
-                                            xml.SMLevel = p3n.C_ErtMod == 'L' || p3n.C_ErtMod == 'M' ? true : false;
+                                            xml.SwiftM = p3n.C_SwiftM == 'I';
+                                            xml.SMLevel = p3n.C_ErtMod == 'L' || p3n.C_ErtMod == 'M';
                                             xml.FaxNr = p3n.C_FaxNr;
 
                                             xml.Ugyintezo = p1n.C_UgyInt;
@@ -903,7 +901,6 @@ namespace BTXMLKonverter.WIN
         private bool MTFej()
         {
             bool success = false;
-            long fileSize = file.Size;
 
             string rec = string.Empty;
             do

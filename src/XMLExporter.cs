@@ -300,7 +300,7 @@ namespace BTXMLKonverter.WIN
                         CreateNodesWithInnerText(new[] { "Id", "Othr", "Id" }, TerhSzla);
                         if (!string.IsNullOrWhiteSpace(TerhSzlaTip))
                         {
-                            CreateNodesWithInnerText(new[] { "Tp", "Prtry" }, TerhSzlaTip.ToString());
+                            CreateNodesWithInnerText(new[] { "Tp", "Prtry" }, TerhSzlaTip);
                         }
                     }
                 }
