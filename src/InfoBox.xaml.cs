@@ -164,22 +164,22 @@ namespace BTXMLKonverter.WIN
     {
         public static System.Windows.Media.Brush Convert(string value, object parameter = null)
         {
-            string country;
+            string text;
             try
             {
                 // A null value throws here and is treated as empty text, which falls through to
                 // the non-numeric colours.
-                country = value.ToString();
+                text = value.ToString();
             }
             catch
             {
-                country = "";
+                text = "";
             }
 
             double amount;
             // Parsing uses the thread culture set by App.SetLang, so the accepted decimal
             // separator depends on the chosen language.
-            if (double.TryParse(country, out amount))
+            if (double.TryParse(text, out amount))
             {
                 if (amount < 0)
                     return AppConstants.NegativeForegroundColor;

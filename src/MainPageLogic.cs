@@ -188,11 +188,11 @@ namespace BTXMLKonverter.WIN
             ExportFolder = string.Empty;
             #endregion
 
-            string valtozo;
+            string tartalom;
 
-            if (Ralvalix.ReadFromFile(out valtozo, Path.Combine(Ralvalix.LocalDir, Static.SettingsFn)))
+            if (Ralvalix.ReadFromFile(out tartalom, Path.Combine(Ralvalix.LocalDir, Static.SettingsFn)))
             {
-                var ar = Ralvalix.StrToArrayList(valtozo);
+                var ar = Ralvalix.StrToArrayList(tartalom);
 
                 int i = 0;
                 foreach (var akt in ar)
@@ -941,17 +941,17 @@ namespace BTXMLKonverter.WIN
 
                         bool ciklus_kilep = false;
 
-                        // SGOL counts untagged continuation lines since the last tagged line. Its
-                        // value picks which part of the current field a line fills, e.g. 1 =
-                        // second line.
-                        int SGOL = 0;
+                        // folytatoSor counts untagged continuation lines since the last tagged
+                        // line. Its value picks which part of the current field a line fills, e.g.
+                        // 1 = second line.
+                        int folytatoSor = 0;
                         aktKepernyoMezo = 'x';
 
                         kulonvalto = false;
 
                         while (true)
                         {
-                                bool lofejelonbelolCheq = false;
+                                bool utasitasSor = false;
 
                                 // The line's start position is saved so a message-start line can
                                 // be pushed back by rewinding to it.
@@ -972,10 +972,10 @@ namespace BTXMLKonverter.WIN
                                         kod = Ralvalix.StParam(akt_rec, 2, ':');
 
                                 if (string.IsNullOrEmpty(kod))
-                                    SGOL++;
+                                    folytatoSor++;
                                 else
                                 {
-                                    SGOL = 0;
+                                    folytatoSor = 0;
                                     if (!string.IsNullOrEmpty(akt_rec))
                                     {
                                         // A tag missing from MezoNevek throws
@@ -1032,7 +1032,7 @@ namespace BTXMLKonverter.WIN
                                         break;
                                     case '3':
 
-                                        switch (SGOL)
+                                        switch (folytatoSor)
                                         {
                                             case 0:
                                                 akt_ertek = akt_rec.Substring(3);
@@ -1048,7 +1048,7 @@ namespace BTXMLKonverter.WIN
                                         break;
                                     case '4':
 
-                                        if (SGOL == 0)
+                                        if (folytatoSor == 0)
                                         {
                                             akt_ertek = akt_rec.Substring(3);
                                             mt100.TerhSzla = akt_ertek;
@@ -1057,7 +1057,7 @@ namespace BTXMLKonverter.WIN
                                         break;
                                     case '5':
 
-                                        switch (SGOL)
+                                        switch (folytatoSor)
                                         {
                                             case 0:
                                                 mt100.LevBankSzla = akt_rec.Substring(3);
@@ -1069,7 +1069,7 @@ namespace BTXMLKonverter.WIN
                                         break;
                                     case '6':
 
-                                        switch (SGOL)
+                                        switch (folytatoSor)
                                         {
                                             case 0:
                                                 mt100.LevBankSzla = akt_rec.Substring(3);
@@ -1090,7 +1090,7 @@ namespace BTXMLKonverter.WIN
 
                                         break;
                                     case '8':
-                                        switch (SGOL)
+                                        switch (folytatoSor)
                                         {
                                             case 0:
                                                 mt100.BankNev = akt_rec.Trim();
@@ -1105,9 +1105,9 @@ namespace BTXMLKonverter.WIN
                                         // For this tag the tag line holds the account after one
                                         // leading character. The next line is the name, and every
                                         // later line is appended to the address.
-                                        if (SGOL == 0)
+                                        if (folytatoSor == 0)
                                             mt100.KedvSzla = akt_rec.Substring(1).Trim();
-                                        else if (SGOL == 1)
+                                        else if (folytatoSor == 1)
                                             mt100.KedvNev = akt_rec.Trim();
                                         else
                                             mt100.KedvCim = (mt100.KedvCim + " " + akt_rec.Trim()).Trim();
@@ -1115,7 +1115,7 @@ namespace BTXMLKonverter.WIN
                                         break;
                                     case 'A':
 
-                                        switch (SGOL)
+                                        switch (folytatoSor)
                                         {
                                             case 0:
                                                 mt100.Kozl = akt_rec.Trim();
@@ -1144,9 +1144,9 @@ namespace BTXMLKonverter.WIN
                                         // Otherwise the country code is the first two characters
                                         // and the country name starts at index 5.
                                         if (akt_rec.ToUpper().IndexOf("BENONLY") >= 0 || akt_rec.ToUpper().IndexOf("CHEQUE") >= 0 || akt_rec.ToUpper().IndexOf("HOLD") >= 0)
-                                            lofejelonbelolCheq = true;
+                                            utasitasSor = true;
 
-                                        if (!lofejelonbelolCheq)
+                                        if (!utasitasSor)
                                         {
                                             mt100.OrszagKod = akt_rec.Substring(0, 2);
                                             mt100.KedvOrszag = akt_rec.Substring(5).Trim();
