@@ -474,10 +474,10 @@ namespace BTXMLKonverter.WIN
 
                         kilep = false;
 
-                        // In this codebase ReadLine appears to return true when nothing more could
-                        // be read. The same convention is used at the end of the loops below,
-                        // where only a false result parses the next line. An empty file after the
-                        // header therefore exports nothing.
+                        // ReadLine returns true when nothing more could be read. The same
+                        // convention is used at the end of the loops below, where only a false
+                        // result parses the next line. An empty file after the header therefore
+                        // exports nothing.
                         if (Ralvalix.ReadLine(File_Imp, out rec))
                             break;
 
