@@ -1243,12 +1243,8 @@ namespace BTXMLKonverter.WIN
 
                 if (type.Equals(IEBTrDevA) || type.Equals(IEBTrDevS))
                 {
-                    // The type code is read again at the same index for the minimum-length
-                    // check below.
-                    var type_check = rec.Substring(IEBTrInd - 1, IEBTrHossz);
-
-                    if ((type_check.Equals(IEBTrDevA) && rec.Length < IEBhosszA) ||
-                        (type_check.Equals(IEBTrDevS) && rec.Length < IEBhosszS))
+                    if ((type.Equals(IEBTrDevA) && rec.Length < IEBhosszA) ||
+                        (type.Equals(IEBTrDevS) && rec.Length < IEBhosszS))
                         throw new SourceFileException();
 
                     // Only an exact length of 786 selects layout A. Every other accepted line goes
